@@ -1,0 +1,8 @@
+using Patriot.UI;
+
+namespace Patriot.Views
+{
+    public partial class VirtualGarageSettingsPage : ExtendedContentPage, IShellBusyPage
+    {
+    }
+}
