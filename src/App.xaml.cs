@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.Threading;
 
+using Autofac;
 using Microsoft.AppCenter;
 using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
@@ -14,15 +15,11 @@ using Xamarin.Forms.Xaml;
 using Newtonsoft.Json;
 
 using Patriot.Containers;
-using Patriot.Pages;
 using Patriot.Helpers;
 using Patriot.Services;
-using Patriot.Extensions;
 using Patriot.ViewModels;
 using Patriot.Models;
-using Patriot.Styles;
 using System.Diagnostics;
-using Patriot.DataStore;
 
 namespace Patriot
 {
@@ -40,6 +37,7 @@ namespace Patriot
             "SwipeView_Experimental",
             "Brush_Experimental",
             "Shapes_Experimental"});
+            // Loads App.xaml resources; pages using these StaticResource keys need this first.
             InitializeComponent();
             AppContainer.RegisterDependencies();
 

@@ -49,7 +49,7 @@ namespace Patriot {
 
         private async Task RedirectToVehicle(string id)
         {
-            var homePage = Shell.Current?.CurrentItem?.CurrentItem?.PresentedPage as HomePage;
+            var homePage = Shell.Current?.CurrentPage as HomePage;
 
             // If HomePage is already shown, the unit is opened in place with no new navigation.
             if(homePage != null)
@@ -106,7 +106,7 @@ namespace Patriot {
                         {
                             // On iOS, while the splash page is showing, no redirect happens here;
                             // the stored CalledUnitId is left for the later start-up flow.
-                            var splashPage = Shell.Current?.CurrentItem?.CurrentItem?.PresentedPage as SplashPage;
+                            var splashPage = Shell.Current?.CurrentPage as SplashPage;
 
                             if (splashPage == null)
                             {
@@ -128,7 +128,7 @@ namespace Patriot {
                 // page during logout.
                 FlyoutIsPresented = false;
 
-                var currentPage = Shell.Current?.CurrentItem?.CurrentItem?.PresentedPage as IShellBusyPage;
+                var currentPage = Shell.Current?.CurrentPage as IShellBusyPage;
 
                 if (currentPage != null)
                 {
@@ -173,7 +173,7 @@ namespace Patriot {
         {
             var lastPage = Shell.Current.Navigation.NavigationStack.Last();
 
-            var currentPage = Shell.Current?.CurrentItem?.CurrentItem?.PresentedPage;
+            var currentPage = Shell.Current?.CurrentPage;
 
             var isBackableCurrentPage = currentPage is IBackablePage;
 

@@ -4,9 +4,10 @@ namespace Patriot.Constants
     {
         /// <summary>
         /// Base address for every request; the relative names below are joined onto it, so the
-        /// trailing slash must stay.
+        /// trailing slash must stay. The environment variable PATRIOT_API_URL points it at another
+        /// server; without it the address below is used.
         /// </summary>
-        public static readonly string ApiUrl = "https://api.vehicle-tracker.example/api/v2/";
+        public static readonly string ApiUrl = System.Environment.GetEnvironmentVariable("PATRIOT_API_URL") ?? "https://api.vehicle-tracker.example/api/v2/";
         public static readonly string Account = "account";
         public static readonly string Login = "login";
         public static readonly string Logout = "logout";

@@ -55,6 +55,20 @@ namespace Patriot.ResultHelpers
         {
             return new Result<T>(new Error { ErrorCode = errorCode, Name = name, Details = details, Exception = ex });
         }
+
+        /// <summary>
+        /// Failure factories of this closed type, for callers that write Result&lt;T&gt;.Fail(...)
+        /// without a type argument.
+        /// </summary>
+        public static Result<TData> Fail(Error error)
+        {
+            return new Result<TData>(error);
+        }
+
+        public static Result<TData> Fail(ErrorCode errorCode, string name, string details = null, Exception ex = null)
+        {
+            return new Result<TData>(new Error { ErrorCode = errorCode, Name = name, Details = details, Exception = ex });
+        }
     }
 
     /// <summary>

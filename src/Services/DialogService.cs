@@ -47,6 +47,21 @@ namespace Patriot.Services
 
         }
 
+        /// <summary>
+        /// Shows the same alert as ShowAlertAsync and waits until it is closed; the caller's page
+        /// stays open.
+        /// </summary>
+        public async Task ShowAlertWithoutCloseAsync(string message, string title)
+        {
+            try
+            {
+                await CurrentMainPage.DisplayAlert(title, message, Strings.ButtonOk);
+            }
+            catch
+            {
+            }
+        }
+
         public async Task<bool> ShowAlertChoiceAsync(string message, string title)
         {
             try

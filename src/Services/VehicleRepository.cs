@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.InteropServices.WindowsRuntime;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Patriot.Enums;
 using Patriot.Helpers;
 using Patriot.Models.Event;
 using Patriot.Models.Unit;
+using Status = Patriot.Models.Unit.Status;
 using Patriot.ResultHelpers;
 using Patriot.Services.Network;
 using Xamarin.Essentials;

@@ -1,4 +1,3 @@
-using Patriot.Helpers.Mappers.Events;
 using Patriot.Models.Event;
 using Patriot.Models.Misc;
 using Patriot.Models.UI;

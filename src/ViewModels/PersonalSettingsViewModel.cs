@@ -120,7 +120,7 @@ namespace Patriot.ViewModels
                     return;
                 }
 
-                if (await _dialogService.ShowAlertChoiceAsync(Strings.ChangeAccountPrompt))
+                if (await _dialogService.ShowAlertChoiceAsync(Strings.ChangeAccountPrompt, string.Empty))
                 {
                     Result changeResult = await _authService.ChangePassword(Password1.Value);
 
@@ -163,7 +163,7 @@ namespace Patriot.ViewModels
             {
                 IsBusy = true;
 
-                if (await _dialogService.ShowAlertChoiceAsync(Strings.DeleteAccountPrompt))
+                if (await _dialogService.ShowAlertChoiceAsync(Strings.DeleteAccountPrompt, string.Empty))
                 {
                     Result changeResult = await _authService.DeleteAccount();
 

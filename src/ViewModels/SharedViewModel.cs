@@ -8,7 +8,6 @@ using Patriot.ResultHelpers;
 using Patriot.Resources;
 using Patriot.Services;
 using Patriot.Services.Network;
-using Patriot.Views.Sheets;
 using System;
 using System.Threading;
 using System.Threading.Tasks;

@@ -5,7 +5,6 @@ using Patriot.Models.UI;
 using Patriot.Resources;
 using Patriot.Services;
 using Patriot.Services.Network;
-using Patriot.Views.Pages;
 using Sharpnado.Presentation.Forms;
 using System;
 using System.Collections.Generic;

@@ -7,7 +7,6 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using Patriot.UI;
-using Patriot.Utils;
 using Patriot.Models.UI;
 using Patriot.Services;
 using Patriot.Services.Network;

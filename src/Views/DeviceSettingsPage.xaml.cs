@@ -48,7 +48,7 @@ namespace Patriot.Views
         {
             // Loads settings only when this page is the one Shell presents, so an appearance while
             // another page is on top skips the reload.
-            if (Shell.Current?.CurrentItem?.CurrentItem?.PresentedPage is DeviceSettingsPage)
+            if (Shell.Current?.CurrentPage is DeviceSettingsPage)
             {
                 base.OnAppearing();
                 await _viewModel.LoadSettings();

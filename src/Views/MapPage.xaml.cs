@@ -89,7 +89,7 @@ namespace Patriot.Views
             // the event has no coordinates.
             if (_viewModel?.RequestEvent != null)
             {
-                Event.Status ev = _viewModel.LastEvent.Value?.Status;
+                Models.Event.Status ev = _viewModel.LastEvent.Value?.Status;
                 if (ev?.Latitude != null && ev?.Longitude != null)
                 {
                     Position mapPosition = new Position(_viewModel.LastEvent.Value.Status.Latitude.Value, _viewModel.LastEvent.Value.Status.Longitude.Value);
@@ -107,7 +107,7 @@ namespace Patriot.Views
         {
             if (_viewModel?.RequestEvent != null)
             {
-                Event.Status ev = _viewModel.LastEvent.Value?.Status;
+                Models.Event.Status ev = _viewModel.LastEvent.Value?.Status;
                 if (ev?.Latitude != null && ev?.Longitude != null)
                 {
                     // Hands off to the platform maps app for driving directions.

@@ -49,7 +49,7 @@ namespace Patriot.Views
 
         async void TocButton_Tapped(object sender, EventArgs e)
         {   
-            await Shell.Current.Navigation.PushAsync(new VopPage(AllFestivals: true));
+            await Shell.Current.Navigation.PushAsync(new VopPage(fromSettings: true));
         }
 
         async void DeleteButton_Tapped(object sender, EventArgs e)

@@ -7,6 +7,12 @@ namespace Patriot.Views {
     
     public partial class StatusPage : global::Xamarin.Forms.ContentPage, global::Patriot.UI.IBackablePage, global::Patriot.UI.IShellBusyPage {
 
+        private global::Xamarin.Forms.Label LabelLicenseValue;
+
+        private global::Xamarin.Forms.Label LabelStkValue;
+
+        private global::Xamarin.Forms.Image LocateIcon;
+
         /// <summary>
         /// Reloads through the view model's command, passing true as its parameter.
         /// </summary>

@@ -4,9 +4,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Patriot.ViewModels;
 using Patriot.Models.Event;
-using Patriot.Models.Report;
 using Patriot.UI;
-using Patriot.UI.Controls;
 using Patriot.Containers;
 
 namespace Patriot.Views

@@ -16,7 +16,7 @@ namespace Patriot.Views
         /// </summary>
         private void InitializeComponent()
         {
-            SetBinding(TitleProperty, "UnitName");
+            this.SetBinding(TitleProperty, "UnitName");
             Style = (Style)Application.Current.Resources["allPages"];
 
             var pickerStyle = new Style(typeof(Picker));

@@ -135,13 +135,13 @@ namespace Patriot.Views
         void PreparePicker(Picker picker)
         {
             picker.ItemsSource = new List<string>() {
-                Resources.Strings.DayShortMonday,
-                Resources.Strings.DayShortTuesday,
-                Resources.Strings.DayShortWednesday,
-                Resources.Strings.DayShortThursday,
-                Resources.Strings.DayShortFriday,
-                Resources.Strings.DayShortSaturday,
-                Resources.Strings.DayShortSunday };
+                Patriot.Resources.Strings.DayShortMonday,
+                Patriot.Resources.Strings.DayShortTuesday,
+                Patriot.Resources.Strings.DayShortWednesday,
+                Patriot.Resources.Strings.DayShortThursday,
+                Patriot.Resources.Strings.DayShortFriday,
+                Patriot.Resources.Strings.DayShortSaturday,
+                Patriot.Resources.Strings.DayShortSunday };
         }
 
         void EnableSwitch_Toggled(object sender, ToggledEventArgs e)
