@@ -273,7 +273,7 @@ namespace Patriot.Views
             Grid.SetRow(busyIndicator, 1);
             busyIndicator.SetBinding(VisualElement.IsVisibleProperty, "IsBusy");
             busyIndicator.SetBinding(ActivityIndicator.IsRunningProperty, "IsBusy");
-            busyIndicator.Scale = Resource<double>("ActivityIndicatorScale");
+            busyIndicator.Scale = Resource<OnPlatform<double>>("ActivityIndicatorScale");
             busyIndicator.HorizontalOptions = LayoutOptions.Center;
             busyIndicator.VerticalOptions = LayoutOptions.Center;
             rootGrid.Children.Add(busyIndicator);
@@ -282,8 +282,8 @@ namespace Patriot.Views
         }
 
         /// <summary>
-        /// Throws if the key is absent or the stored value is another type; a double resource must
-        /// be stored as a double for the unboxing to succeed.
+        /// Throws if the key is absent or the stored value is another type; an OnPlatform resource
+        /// is read as OnPlatform&lt;T&gt;, which converts to its value.
         /// </summary>
         private static T Resource<T>(string key) => (T)Application.Current.Resources[key];
 

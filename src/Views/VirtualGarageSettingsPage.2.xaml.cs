@@ -111,7 +111,7 @@ namespace Patriot.Views
 
             var busyIndicator = new ActivityIndicator
             {
-                Scale = (double)Application.Current.Resources["ActivityIndicatorScale"],
+                Scale = (OnPlatform<double>)Application.Current.Resources["ActivityIndicatorScale"],
                 HorizontalOptions = LayoutOptions.Center,
                 VerticalOptions = LayoutOptions.Center
             };
