@@ -25,6 +25,8 @@ namespace Patriot.Host
 
         public static void Main(string[] args)
         {
+            // A phone always has the app's data folder.
+            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create);
             _loop = PhonePlatform.Start();
             _push = new PushService();
             DependencyService.RegisterSingleton<IFCMHelper>(_push);
