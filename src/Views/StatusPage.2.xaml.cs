@@ -223,8 +223,12 @@ namespace Patriot.Views
             var locateColumn = new ColumnDefinition();
             locateColumn.SetBinding(ColumnDefinition.WidthProperty, "IsLocateAllowed.Value", converter: Resource<IValueConverter>("GridStarSizeConverter"));
             buttonsGrid.ColumnDefinitions.Add(locateColumn);
-            buttonsGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(0) });
-            buttonsGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(0) });
+            var dividerColumn = new ColumnDefinition();
+            dividerColumn.SetBinding(ColumnDefinition.WidthProperty, "IsDividerVisible.Value", converter: Resource<IValueConverter>("GridDividerSizeConverter"));
+            buttonsGrid.ColumnDefinitions.Add(dividerColumn);
+            var historyColumn = new ColumnDefinition();
+            historyColumn.SetBinding(ColumnDefinition.WidthProperty, "IsHistoryAllowed.Value", converter: Resource<IValueConverter>("GridStarSizeConverter"));
+            buttonsGrid.ColumnDefinitions.Add(historyColumn);
 
             var locateButton = CreateButtonStack(0);
             locateButton.SetBinding(VisualElement.IsVisibleProperty, "IsLocateAllowed.Value");
@@ -245,14 +249,14 @@ namespace Patriot.Views
             {
                 WidthRequest = 1,
                 Color = Color.White,
-                IsVisible = false,
                 Margin = new Thickness(0, 0)
             };
+            separator.SetBinding(VisualElement.IsVisibleProperty, "IsDividerVisible.Value");
             Grid.SetColumn(separator, 1);
             buttonsGrid.Children.Add(separator);
 
             var historyButton = CreateButtonStack(2);
-            historyButton.IsVisible = false;
+            historyButton.SetBinding(VisualElement.IsVisibleProperty, "IsHistoryAllowed.Value");
             var historyTap = new TapGestureRecognizer();
             historyTap.Tapped += HistoryButton_Clicked;
             historyButton.GestureRecognizers.Add(historyTap);

@@ -62,7 +62,7 @@ namespace Patriot.Host
             var command = "show";
             while (true)
             {
-                _loop.RunUntilIdle(() => Screen.IsLoading(_phone.CurrentPage));
+                _loop.RunUntilIdle(() => Screen.IsLoading(_phone.CurrentPage) && !_phone.HasQuestion);
                 if (!_phone.HasQuestion)
                 {
                     ShowScreen(command == "show");

@@ -474,6 +474,20 @@ api.MapGet("/notification_text", (HttpRequest r) => Run(r, p => WithUnit(p, (a, 
 
 api.MapGet("/user_rights", (HttpRequest r) => Run(r, p => WithUnit(p, (a, u) => Ok(u.UserRights))));
 
+// Not called by the app: sets the rights sent (localize, output, map, history, status, settings;
+// 1 granted, 0 denied), so a run can give the user less than full rights on a unit.
+api.MapPost("/user_rights", (HttpRequest r) => Run(r, p => WithUnit(p, (a, u) =>
+{
+    var ur = u.UserRights;
+    IfSent(p, "localize", v => ur.Localize = ToInt(v));
+    IfSent(p, "output", v => ur.Output = ToInt(v));
+    IfSent(p, "map", v => ur.Map = ToInt(v));
+    IfSent(p, "history", v => ur.History = ToInt(v));
+    IfSent(p, "status", v => ur.Status = ToInt(v));
+    IfSent(p, "settings", v => ur.Settings = ToInt(v));
+    return Ok(ur);
+})));
+
 api.MapGet("/vop_status", (HttpRequest r) => Run(r, p => WithAccount(p, a => Ok(new { a.Email, a.Vop }))));
 
 api.MapPost("/vop", (HttpRequest r) => Run(r, p => WithAccount(p, a =>

@@ -86,7 +86,9 @@ namespace Patriot.Tests
         [Fact]
         public void J12_StatusShowsTheVehicleRows()
         {
-            var status = Phone.After(Phone.RunSignedIn("menu Status"), "menu Status");
+            var output = Phone.RunSignedIn("menu Status", "tap History");
+            var status = Phone.After(output, "menu Status");
+            Assert.Contains("[TimelinePage]", Phone.After(output, "tap History"));
             var licence = DateTime.Now.AddDays(365).ToString("dd.MM.yyyy");
             var inspection = DateTime.Now.AddDays(200).ToString("dd.MM.yyyy");
             foreach (var row in new[] { "GPS signal\n  9", "GSM signal\n  80%", "Current speed\n  0 km/h", "Ignition\n  Off",
@@ -105,9 +107,10 @@ namespace Patriot.Tests
             {
                 Server.Call("POST", "action", ("access_token", token), ("unit_id", DemoCar), ("action", "on"));
             }
-            var output = Phone.RunSignedIn("wait 4", "menu History", "tap p_arr_up.png", "select 100");
+            var output = Phone.RunSignedIn("wait 4", "menu History", "pick 1 Oldest first", "pick 1 Newest first", "tap p_arr_up.png", "select 100");
+            Assert.Contains("row 1: Location request | ", Phone.After(output, "pick 1 Oldest first"));
             // 101 events: the 93 new ones first, then the demo's, without the oldest.
-            var history = Phone.After(output, "menu History");
+            var history = Phone.After(output, "pick 1 Newest first");
             Assert.Contains("row 1: Output switched on", history);
             Assert.Contains("row 100: Location request | ", history);
             Assert.DoesNotContain("row 101", history);
