@@ -128,7 +128,7 @@ namespace Patriot.Host
                     break;
                 case "type":
                     var entry = Numbered(screen.Entries, "entry", rest, out var text);
-                    if (!entry.IsEnabled || (entry as Entry)?.IsReadOnly == true || (entry as Editor)?.IsReadOnly == true)
+                    if (!entry.IsEnabled || entry.IsReadOnly)
                     {
                         throw new CommandException("that field cannot be typed in");
                     }
@@ -262,15 +262,6 @@ namespace Patriot.Host
             {
                 case ListView listView:
                     listView.NotifyRowTapped(row.Index, row.Cell);
-                    break;
-                case SelectableItemsView list when list.SelectionMode == SelectionMode.Single:
-                    list.SelectedItem = row.Item;
-                    break;
-                case SelectableItemsView list when list.SelectionMode == SelectionMode.Multiple:
-                    if (!list.SelectedItems.Remove(row.Item))
-                    {
-                        list.SelectedItems.Add(row.Item);
-                    }
                     break;
                 default:
                     if (row.Tappables.Count == 0)

@@ -36,13 +36,9 @@ namespace Patriot.Host
             public List<Tappable> Tappables = new List<Tappable>();
         }
 
-        // Row views of CollectionViews, kept so that the same item keeps the same view.
-        static readonly ConditionalWeakTable<ItemsView, Dictionary<object, View>> RowViews =
-            new ConditionalWeakTable<ItemsView, Dictionary<object, View>>();
-
         public readonly List<string> Lines = new List<string>();
         public readonly List<Tappable> Tappables = new List<Tappable>();
-        public readonly List<InputView> Entries = new List<InputView>();
+        public readonly List<Entry> Entries = new List<Entry>();
         public readonly List<Switch> Switches = new List<Switch>();
         public readonly List<Picker> Pickers = new List<Picker>();
         public readonly List<DatePicker> Dates = new List<DatePicker>();
@@ -167,12 +163,11 @@ namespace Patriot.Host
                     AddTappable("[image button" + (imageButton.IsEnabled ? "" : ", disabled") + "] " + imageName, imageName,
                         () => Press(imageButton, imageButton));
                     break;
-                case InputView input when input is Entry || input is Editor:
+                case Entry input:
                     Entries.Add(input);
-                    var isPassword = input is Entry entry && entry.IsPassword;
                     var value = string.IsNullOrEmpty(input.Text) ? "(" + input.Placeholder + ")"
-                        : "\"" + (isPassword ? new string('•', input.Text.Length) : input.Text) + "\"";
-                    AddLine((input is Editor ? "editor " : "entry ") + Entries.Count + ": " + value + (input.IsEnabled ? "" : " (disabled)"));
+                        : "\"" + (input.IsPassword ? new string('•', input.Text.Length) : input.Text) + "\"";
+                    AddLine("entry " + Entries.Count + ": " + value + (input.IsEnabled ? "" : " (disabled)"));
                     break;
                 case Switch toggle:
                     Switches.Add(toggle);
@@ -204,19 +199,8 @@ namespace Patriot.Host
                 case ListView listView:
                     ShowListView(listView);
                     break;
-                case ItemsView itemsView:
-                    ShowItemsView(itemsView);
-                    break;
                 case View map when IsMap(map):
                     ShowMap(map);
-                    break;
-                case Layout layout when BindableLayout.GetItemsSource(layout) != null && _row == null:
-                    // Rows made by a BindableLayout are the layout's own children.
-                    var index = 0;
-                    foreach (var child in layout.Children)
-                    {
-                        AddRow(new Row { List = layout, Item = child.BindingContext, Index = index++, View = child as View });
-                    }
                     break;
                 default:
                     foreach (var child in ((IElementController)element).LogicalChildren)
@@ -335,39 +319,6 @@ namespace Patriot.Host
             if (listView.Footer is View footer)
             {
                 Walk(footer);
-            }
-        }
-
-        void ShowItemsView(ItemsView itemsView)
-        {
-            var items = itemsView.ItemsSource?.Cast<object>().ToList() ?? new List<object>();
-            if (items.Count == 0)
-            {
-                if (itemsView.EmptyView is View emptyView)
-                {
-                    Walk(emptyView);
-                }
-                else if (itemsView.EmptyView != null)
-                {
-                    AddLine(itemsView.EmptyView.ToString());
-                }
-                return;
-            }
-            var views = RowViews.GetOrCreateValue(itemsView);
-            for (var i = 0; i < items.Count; i++)
-            {
-                var item = items[i];
-                if (item != null && !views.ContainsKey(item) && itemsView.ItemTemplate != null)
-                {
-                    // Made from the list's template with the item as its binding context, as a renderer does.
-                    var template = itemsView.ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(item, itemsView) : itemsView.ItemTemplate;
-                    var content = template.CreateContent();
-                    var rowView = content as View ?? (content as ViewCell)?.View;
-                    rowView.BindingContext = item;
-                    rowView.Parent = itemsView;
-                    views[item] = rowView;
-                }
-                AddRow(new Row { List = itemsView, Item = item, Index = i, View = item == null ? null : views.GetValueOrDefault(item) });
             }
         }
 
