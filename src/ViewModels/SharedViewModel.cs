@@ -31,8 +31,9 @@ namespace Patriot.ViewModels
         public SingleBindingProperty<bool> IsOutputUnitAllowed { get; set; } = new SingleBindingProperty<bool>();
         public SingleBindingProperty<bool> IsDriveLockVisible { get; set; } = new SingleBindingProperty<bool>();
         public SingleBindingProperty<bool> IsStatusAllowed { get; set; } = new SingleBindingProperty<bool>();
-        public SingleBindingProperty<double> DriveLockOpacity { get; set; } = new SingleBindingProperty<double>();
-        public SingleBindingProperty<double> DriveUnLockOpacity { get; set; } = new SingleBindingProperty<double>();
+        // Both drive lock buttons start at full opacity, until one of them is pressed.
+        public SingleBindingProperty<double> DriveLockOpacity { get; set; } = new SingleBindingProperty<double> { Value = 1 };
+        public SingleBindingProperty<double> DriveUnLockOpacity { get; set; } = new SingleBindingProperty<double> { Value = 1 };
 
         public SingleBindingProperty<EventData> LastEvent { get; set; } = new SingleBindingProperty<EventData>();
 

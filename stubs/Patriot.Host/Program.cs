@@ -14,7 +14,7 @@ namespace Patriot.Host
     public class Program
     {
         const string Help = "commands: show | tap TEXT | tap ROW TEXT | type N TEXT | toggle N | pick N ITEM | date N yyyy-MM-dd"
-            + " | time N HH:mm | select ROW | menu | menu TITLE | back | up | push UNIT_ID EVENT [dialog] [VEHICLE]"
+            + " | time N HH:mm | select ROW | pinch LAT,LON METRES | menu | menu TITLE | back | up | push UNIT_ID EVENT [dialog] [VEHICLE]"
             + " | sleep | resume | wait SECONDS | quit";
 
         static MainLoop _loop;
@@ -161,6 +161,9 @@ namespace Patriot.Host
                 case "select":
                     Select(screen, rest);
                     break;
+                case "pinch":
+                    Pinch(screen, rest);
+                    break;
                 case "menu":
                     Menu(rest);
                     break;
@@ -271,6 +274,22 @@ namespace Patriot.Host
                     row.Tappables[0].Tap();
                     break;
             }
+        }
+
+        /// <summary>
+        /// The user drags and pinches the map until it shows the given metres around a place.
+        /// </summary>
+        static void Pinch(Screen screen, string text)
+        {
+            var parts = text.Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries);
+            var numbers = parts.Select(p => double.TryParse(p, NumberStyles.Float, CultureInfo.InvariantCulture, out var n) ? n : double.NaN).ToList();
+            if (numbers.Count != 3 || numbers.Any(double.IsNaN) || numbers[2] <= 0)
+            {
+                throw new CommandException("usage: pinch LAT,LON METRES");
+            }
+            var map = screen.Maps.FirstOrDefault() ?? throw new CommandException("no map on the screen");
+            map.SetVisibleRegion(Xamarin.Forms.Maps.MapSpan.FromCenterAndRadius(
+                new Xamarin.Forms.Maps.Position(numbers[0], numbers[1]), Xamarin.Forms.Maps.Distance.FromMeters(numbers[2])));
         }
 
         static void Menu(string title)

@@ -44,6 +44,7 @@ namespace Patriot.Host
         public readonly List<DatePicker> Dates = new List<DatePicker>();
         public readonly List<TimePicker> Times = new List<TimePicker>();
         public readonly List<Row> Rows = new List<Row>();
+        public readonly List<Xamarin.Forms.Maps.Map> Maps = new List<Xamarin.Forms.Maps.Map>();
         Row _row;
 
         public Screen(Page page)
@@ -145,7 +146,9 @@ namespace Patriot.Host
                 {
                     text = ImageName(view.LogicalChildren.OfType<Image>().FirstOrDefault()?.Source ?? (view as Image)?.Source) ?? "(area)";
                 }
-                AddTappable("[tap] " + text, text, () => tap.SendTapped(view));
+                // A tab of a tab strip says whether it is the chosen one.
+                var selected = view.GetType().GetProperty("IsSelected")?.GetValue(view) is true;
+                AddTappable("[tap" + (selected ? ", selected" : "") + Dimmed(view) + "] " + text, text, () => tap.SendTapped(view));
                 return;
             }
             switch (element)
@@ -155,12 +158,12 @@ namespace Patriot.Host
                     break;
                 case Button button:
                     var buttonText = !string.IsNullOrEmpty(button.Text) ? button.Text : ImageName(button.ImageSource) ?? "(button)";
-                    AddTappable("[button" + (button.IsEnabled ? "" : ", disabled") + "] " + buttonText, buttonText,
+                    AddTappable("[button" + (button.IsEnabled ? "" : ", disabled") + Dimmed(button) + "] " + buttonText, buttonText,
                         () => Press(button, button));
                     break;
                 case ImageButton imageButton:
                     var imageName = ImageName(imageButton.Source) ?? "(image button)";
-                    AddTappable("[image button" + (imageButton.IsEnabled ? "" : ", disabled") + "] " + imageName, imageName,
+                    AddTappable("[image button" + (imageButton.IsEnabled ? "" : ", disabled") + Dimmed(imageButton) + "] " + imageName, imageName,
                         () => Press(imageButton, imageButton));
                     break;
                 case Entry input:
@@ -209,6 +212,14 @@ namespace Patriot.Host
                     }
                     break;
             }
+        }
+
+        /// <summary>
+        /// A control drawn partly see-through looks dimmed.
+        /// </summary>
+        static string Dimmed(VisualElement view)
+        {
+            return view.Opacity < 1 ? ", dimmed" : "";
         }
 
         static void Press(VisualElement view, IButtonController button)
@@ -351,6 +362,7 @@ namespace Patriot.Host
 
         void ShowMap(dynamic map)
         {
+            Maps.Add(map);
             try
             {
                 var region = map.VisibleRegion;

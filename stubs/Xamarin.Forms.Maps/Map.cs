@@ -1,6 +1,10 @@
 // Stand-in for Xamarin.Forms.Maps' map control: keeps pins, shapes, map type and the visible
 // region as plain state. On a phone a renderer draws the map; here nothing draws it.
 using System.Collections.ObjectModel;
+using System.Runtime.CompilerServices;
+
+// The phone stand-in is the map's renderer: it reports where the user dragged and pinched the map.
+[assembly: InternalsVisibleTo("Patriot.Host")]
 
 namespace Xamarin.Forms.Maps
 {
@@ -32,7 +36,14 @@ namespace Xamarin.Forms.Maps
         public void MoveToRegion(MapSpan mapSpan)
         {
             // No native map will report back where it moved, so the requested region becomes
-            // the visible region at once, and listeners hear about it as they would on a phone.
+            // the visible region at once.
+            SetVisibleRegion(mapSpan);
+        }
+
+        // Called when the map moves, by the app or by the user's drag and pinch; listeners hear
+        // about it as they would on a phone.
+        internal void SetVisibleRegion(MapSpan mapSpan)
+        {
             VisibleRegion = mapSpan;
             OnPropertyChanged(nameof(VisibleRegion));
         }

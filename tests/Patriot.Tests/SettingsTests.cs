@@ -61,19 +61,23 @@ namespace Patriot.Tests
         [Fact]
         public void J16_GeofenceShowsTheStoredZoneAndSavesTheVisibleMap()
         {
-            var output = Phone.RunSignedIn("menu Advanced functions", "tap Off", "tap Exit", "pick 1 20x", "tap Confirm");
+            var output = Phone.RunSignedIn("menu Advanced functions", "tap Off", "tap Exit", "pick 1 20x",
+                "pinch 50.0755,14.4378 100", "tap Confirm", "OK", "pinch 50.0755,14.4378 2400", "tap Confirm");
             var page = Shown(output, "tap Off");
             Assert.Contains("circle centre 50.08700, 14.42080, radius 500 m", page);
             Assert.Contains("map (Street): centre 50.08000, 14.42000, radius 714 m", page);
+            Assert.Contains("[tap] Entry\n  [tap, selected] Exit", Shown(output, "tap Exit"));
+            // 100 m of map is a zone of 83 m: refused.
+            Assert.Contains("The zone radius must be between 100 m and 50 km", Phone.After(output, "pinch 50.0755,14.4378 100"));
             Assert.Contains("[tap] Exit, 20x", Shown(output, "tap Confirm"));
 
             var zone = Server.Call("GET", "zone", ("access_token", Server.Login()), ("unit_id", "1002"));
             Assert.Equal(2, (int)zone["zone_inout"]);
             Assert.Equal(20, (int)zone["zone_limit"]);
-            // The zone is the visible map: its centre, and its radius over 1.2 (714 m gives 594 m).
-            Assert.Equal(50.08, (double)zone["zone_lat"], 5);
-            Assert.Equal(14.42, (double)zone["zone_lon"], 5);
-            Assert.Equal(594, (int)zone["zone_radius"]);
+            // The zone is the visible map: its centre, and its radius over 1.2 (2400 m gives 2000 m).
+            Assert.Equal(50.0755, (double)zone["zone_lat"], 5);
+            Assert.Equal(14.4378, (double)zone["zone_lon"], 5);
+            Assert.Equal(2000, (int)zone["zone_radius"]);
         }
 
         [Fact]

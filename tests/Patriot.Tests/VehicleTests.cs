@@ -49,6 +49,7 @@ namespace Patriot.Tests
         {
             var output = Phone.RunSignedIn("tap Lock", "wait 4");
             Assert.Contains("[tap] Last notification Lock command", Phone.After(output, "tap Lock"));
+            Assert.Contains("[button, dimmed] Lock\n  [button] Unlock", Phone.After(output, "tap Lock"));
             Assert.Equal(2, (int)Server.FirstUnit()["status"]["drive_lock"]);
 
             output = Phone.Run("tap Unlock", "wait 4");

@@ -76,10 +76,10 @@ namespace Sharpnado.Presentation.Forms.CustomViews.Tabs
         }
 
         // Set by the host when its SelectedIndex changes.
-        internal bool IsSelected
+        public bool IsSelected
         {
             get { return _isSelected; }
-            set
+            internal set
             {
                 _isSelected = value;
                 UpdateLook();
