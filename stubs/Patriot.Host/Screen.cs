@@ -362,7 +362,7 @@ namespace Patriot.Host
 
         void ShowMap(dynamic map)
         {
-            Maps.Add(map);
+            Maps.Add((Xamarin.Forms.Maps.Map)map);
             try
             {
                 var region = map.VisibleRegion;
