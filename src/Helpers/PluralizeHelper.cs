@@ -52,7 +52,6 @@ namespace Patriot.Helpers
 
             if (symbol == "=")
             {
-                // A bare "[1]" has no operator, so it never matches any count.
                 long n = Int32.Parse(m.Groups[3].ToString());
                 if (n == value)
                 {
@@ -89,6 +88,14 @@ namespace Patriot.Helpers
             else if (symbol == "*")
             {
                 return (true);
+            }
+            else if (!m.Success && long.TryParse(exp, out long bare))
+            {
+                // A bare "[1]" has no operator and means the same as "[=1]".
+                if (bare == value)
+                {
+                    return (true);
+                }
             }
 
 

@@ -118,12 +118,15 @@ namespace Patriot.Services
             var output = await _unitHttpService.GetUnitList(_authService.Token);
             if (output.Failure)
                 return Result.Fail(output.Error);
+            var currentId = CurrentUnit?.Id;
             // Must run before Units is replaced, since it copies fields from the old list into the
             // fresh one.
             CarryOverOldData(output.Data);
             Units = output.Data;
-            // The index kept from before still points into the new list by position, so a
-            // reordered list can change which unit is selected.
+            // The selected unit is found again by its id, so a reordered list keeps it selected;
+            // when it is gone, the starting index is chosen again.
+            if (currentId != null)
+                _currentIndex = Units?.FindIndex(u => u.Id == currentId) ?? -1;
             if (CurrentUnit == null)
             {
                 if (Units?.Count > 0)

@@ -2,6 +2,7 @@
 namespace Patriot.ViewModels
 {
     using System;
+    using System.Globalization;
     using System.Runtime.CompilerServices;
     using System.Threading.Tasks;
     using Patriot.Enums;
@@ -65,9 +66,9 @@ namespace Patriot.ViewModels
                 await _dialogService.ShowAlertAsync(Resources.Strings.ValidationUuidFormat, Resources.Strings.AlertTitle);
                 return false;
             }
-            // The PIN must be exactly six characters that int.TryParse accepts; a null PIN fails
-            // here rather than throwing.
-            if (NewUnit.Value.Pin == null || NewUnit.Value.Pin.Length != 6 || !int.TryParse(NewUnit.Value.Pin, out _))
+            // The PIN must be exactly six digits, with no sign or spaces; a null PIN fails here
+            // rather than throwing.
+            if (NewUnit.Value.Pin == null || NewUnit.Value.Pin.Length != 6 || !int.TryParse(NewUnit.Value.Pin, NumberStyles.None, CultureInfo.InvariantCulture, out _))
             {
                 await _dialogService.ShowAlertAsync(Resources.Strings.ValidationPin, Resources.Strings.AlertTitle);
                 return false;

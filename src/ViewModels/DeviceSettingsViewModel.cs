@@ -3,6 +3,7 @@ namespace Patriot.ViewModels
 {
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using System.Threading.Tasks;
     using Patriot.Enums;
     using Patriot.Models.Requests;
@@ -124,7 +125,7 @@ namespace Patriot.ViewModels
         {
             // Same six-digit PIN rule as when a unit is added; a null title passes the length
             // check.
-            if (Settings.Value.UnitPin == null || Settings.Value.UnitPin.Length != 6 || !int.TryParse(Settings.Value.UnitPin, out _))
+            if (Settings.Value.UnitPin == null || Settings.Value.UnitPin.Length != 6 || !int.TryParse(Settings.Value.UnitPin, NumberStyles.None, CultureInfo.InvariantCulture, out _))
             {
                 await _dialogService.ShowAlertAsync(Resources.Strings.ValidationPin, Resources.Strings.AlertTitle);
                 return false;
@@ -143,13 +144,13 @@ namespace Patriot.ViewModels
             {
                 return;
             }
-            if (!await Validate())
-            {
-                return;
-            }
             try
             {
                 IsBusy = true;
+                if (!await Validate())
+                {
+                    return;
+                }
                 UnitRequest unit = new UnitRequest()
                 {
                     AccessToken = _authService.Token,

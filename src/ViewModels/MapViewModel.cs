@@ -258,17 +258,17 @@ namespace Patriot.ViewModels
             Map.MapElements.Clear();
 
             Patriot.Models.Unit.Position carPosition = null;
-            if (RequestEvent.HasValue)
+            if (RequestEvent.HasValue && LastEvent.Value?.Status != null)
             {
                 // A requested event with missing coordinates falls back to 0,0 through
-                // GetValueOrDefault.
+                // GetValueOrDefault; one that could not be loaded gets no pin.
                 carPosition = new Patriot.Models.Unit.Position
                 {
                     Latitude = LastEvent.Value.Status.Latitude.GetValueOrDefault(),
                     Longitude = LastEvent.Value.Status.Longitude.GetValueOrDefault()
                 };
             }
-            else
+            else if (!RequestEvent.HasValue)
             {
                 carPosition = CurrentUnit?.Position;
             }

@@ -336,10 +336,10 @@ namespace Patriot.ViewModels
             Device.StartTimer(delay, () =>
             {
                 // Returning false ends the Device timer; the icon is also stopped so it does not
-                // spin with no refresh behind it.
+                // spin with no refresh behind it, unless a newer timer has taken over.
                 if (!ShouldRefresh || c.IsCancellationRequested)
                 {
-                    if (IconCancelSource != null && !IconCancelSource.IsCancellationRequested)
+                    if (CancelSource == c && IconCancelSource != null && !IconCancelSource.IsCancellationRequested)
                         IconCancelSource.Cancel();
                     return false;
                 }

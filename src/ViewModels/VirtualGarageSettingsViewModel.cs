@@ -90,9 +90,9 @@ namespace Patriot.ViewModels
                     }
 
                     UnitName = u.Title;
-                    // Binds the unit's own settings object, so edits change the cached copy even
-                    // before saving.
-                    Garage = u.GarageSettings;
+                    // Binds a copy of the unit's enabled windows, so edits reach the cached
+                    // settings only once the server has accepted them.
+                    Garage = new GarageSettings(u.GarageSettings.GetGarageItemsList().ConvertAll(i => new VirtualGarageItem { TimeStart = i.GetStartTimestamp(), TimeStop = i.GetEndTimeStamp() }));
                 }
                 else
                     await _dialogService.ShowErrorAsync(Strings.ErrorLoadingGarageSettings, Strings.ErrorTitle, ResultHelpers.ErrorCode.GeneralError, false);

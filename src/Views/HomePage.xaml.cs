@@ -26,6 +26,8 @@ namespace Patriot.Views
 
         private HomeViewModel _viewModel;
         private long _unitIdParam = 0;
+        // Counts the pin label timers started, so that only the newest one keeps running.
+        private int _pinLabelTimer;
         /// <summary>
         /// Filled from the "unit" query parameter. Anything that does not parse as a long, such as
         /// "abc" or an empty value, leaves 0, which means no vehicle was requested.
@@ -137,8 +139,14 @@ namespace Patriot.Views
             _viewModel.InitRefreshPeriodically();
             // Runs every 2 seconds and stops once the tick returns ShouldRefresh as false. Each
             // appearance starts a new timer.
+            var timer = ++_pinLabelTimer;
             Device.StartTimer(TimeSpan.FromSeconds(2), () =>
             {
+                // A timer of an earlier appearance stops here.
+                if (timer != _pinLabelTimer)
+                {
+                    return false;
+                }
                 _viewModel.UpdatePinLabelCommand.Execute(null);
                 return _viewModel.ShouldRefresh;
             });

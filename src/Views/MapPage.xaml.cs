@@ -17,6 +17,8 @@ namespace Patriot.Views
     {
         private MapViewModel _viewModel;
         private long? _requestEvent;
+        // Counts the pin label timers started, so that only the newest one keeps running.
+        private int _pinLabelTimer;
 
         public bool ShellIsBusy
         {
@@ -150,8 +152,14 @@ namespace Patriot.Views
             _viewModel.InitRefreshPeriodically();
             // Every 2 seconds the pin label is refreshed; the timer stops itself once
             // ShouldRefresh returns false.
+            var timer = ++_pinLabelTimer;
             Device.StartTimer(TimeSpan.FromSeconds(2), () =>
             {
+                // A timer of an earlier appearance stops here.
+                if (timer != _pinLabelTimer)
+                {
+                    return false;
+                }
                 _viewModel.UpdatePinLabelCommand.Execute(null);
                 return _viewModel.ShouldRefresh;
             });

@@ -100,6 +100,8 @@ namespace Patriot.Tests
             Assert.Equal("minus", PluralizeHelper.Format(-1, forms));
             Assert.Equal("other", PluralizeHelper.Format(5, forms));
             Assert.Equal("[=1]one", PluralizeHelper.Format(2, "[=1]one"));
+            // The documented example's bare rule "[1]" means "[=1]".
+            Assert.Equal("value1", PluralizeHelper.Format(1, "[1]value1|[=0]value2|[2-4]value3|[>4]value4"));
         }
 
         [Fact]

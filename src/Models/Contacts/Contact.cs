@@ -41,9 +41,8 @@ namespace Patriot.Models.Contacts
         {
             get
             {
-                // Gives the first character of Name, or an empty string when Name is null; an
-                // empty Name throws in Substring.
-                return Name?.Substring(0, 1) ?? string.Empty;
+                // Gives the first character of Name, or an empty string when Name is null or empty.
+                return string.IsNullOrEmpty(Name) ? string.Empty : Name.Substring(0, 1);
             }
         }
     }

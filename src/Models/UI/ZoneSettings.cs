@@ -24,6 +24,7 @@ namespace Patriot.Models.UI
                 {
                     _inOut = value;
                     RaisePropertyChanged("InOut");
+                    RaisePropertyChanged("InOutString");
                     // FunctionString is derived, so it must be re-announced whenever a value it
                     // reads changes.
                     RaisePropertyChanged("FunctionString");
@@ -45,6 +46,7 @@ namespace Patriot.Models.UI
                 if (_inOut != newValue)
                 {
                     _inOut = newValue;
+                    RaisePropertyChanged("InOut");
                     RaisePropertyChanged("InOutString");
                     RaisePropertyChanged("FunctionString");
                 }
@@ -104,6 +106,7 @@ namespace Patriot.Models.UI
             {
                 _repeat = value;
                 RaisePropertyChanged("Repeat");
+                RaisePropertyChanged("RepeatString");
                 RaisePropertyChanged("FunctionString");
             }
         }
@@ -121,6 +124,7 @@ namespace Patriot.Models.UI
                 if (_repeat != newValue)
                 {
                     _repeat = newValue;
+                    RaisePropertyChanged("Repeat");
                     RaisePropertyChanged("RepeatString");
                     RaisePropertyChanged("FunctionString");
                 }
