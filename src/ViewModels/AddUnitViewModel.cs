@@ -49,7 +49,7 @@ namespace Patriot.ViewModels
             {
                 // More than one page on the navigation stack means there is a page to go back to;
                 // on a root page the back label stays hidden.
-                return ((NavigableElement)Shell.Current).Navigation.NavigationStack.Count > 1;
+                return Shell.Current.Navigation.NavigationStack.Count > 1;
             }
         }
 

@@ -67,7 +67,7 @@ namespace Patriot.ViewModels
             // entries and 18 items in all.
             for (int limit = 40; limit <= 200; limit += 10)
             {
-                limits.Add(string.Format($"{limit} {Resources.Strings.SpeedUnit}"));
+                limits.Add($"{limit} {Resources.Strings.SpeedUnit}");
             }
             SpeedLimitItemSource.Value = limits;
             // Repeat choices are Off or 10x to 50x; the StringHelper repeat and speed helpers
@@ -185,7 +185,7 @@ namespace Patriot.ViewModels
                 // Identity and unchanged fields are copied from CurrentUnit so the update does not
                 // overwrite them; only maintenance mode, speed limit, repeat count and inspection
                 // date come from this screen.
-                UnitRequest unit = new UnitRequest()
+                UnitRequest unitRequest = new UnitRequest()
                 {
                     AccessToken = _authService.Token,
                     Id = CurrentUnit.Id,
@@ -207,7 +207,7 @@ namespace Patriot.ViewModels
                     SpeedLimitLimit = StringHelper.GetRepeatInt(SpeedLimitRepeat.Value),
                     StkDate = TimeHelper.GetUnixTimestamp(StkWarning.Value),
                 };
-                Result result = await _unitHttpService.UpdateUnit(unit);
+                Result result = await _unitHttpService.UpdateUnit(unitRequest);
                 if (result.Failure)
                 {
                     await _dialogService.ShowErrorAsync(Resources.Strings.ErrorSavingSettings, Resources.Strings.ErrorTitle, result.Error.ErrorCode);

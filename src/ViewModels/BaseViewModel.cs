@@ -92,12 +92,12 @@ namespace Patriot.ViewModels
         {
             // Popping to root without animation first means the route switch does not leave pushed
             // pages on the stack.
-            await ((NavigableElement)Shell.Current).Navigation.PopToRootAsync(false);
+            await Shell.Current.Navigation.PopToRootAsync(false);
             await Shell.Current.GoToAsync("//home");
         }
         protected async Task OpenMap()
         {
-            await ((NavigableElement)Shell.Current).Navigation.PopToRootAsync(false);
+            await Shell.Current.Navigation.PopToRootAsync(false);
             await Shell.Current.GoToAsync("//map");
         }
         protected async Task GoBack()

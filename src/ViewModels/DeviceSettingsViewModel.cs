@@ -151,7 +151,7 @@ namespace Patriot.ViewModels
                 {
                     return;
                 }
-                UnitRequest unit = new UnitRequest()
+                UnitRequest unitRequest = new UnitRequest()
                 {
                     AccessToken = _authService.Token,
                     Id = Settings.Value.UnitId,
@@ -171,7 +171,7 @@ namespace Patriot.ViewModels
                     LevelThreshold = Settings.Value.LevelThreshold ? 1 : 0,
                     SpeedLimit = Settings.Value.SpeedLimit,
                 };
-                Result result = await _unitHttpService.UpdateUnit(unit);
+                Result result = await _unitHttpService.UpdateUnit(unitRequest);
                 if (result.Failure)
                 {
                     await _dialogService.ShowErrorAsync(Resources.Strings.ErrorSavingSettings, Resources.Strings.ErrorTitle, result.Error.ErrorCode);

@@ -451,7 +451,7 @@ namespace Patriot.ViewModels
 
             IsIconRotating.Value = true;
 
-            Task task = Task.Run(async () =>
+            Task activityIconTask = Task.Run(async () =>
             {
                 while (!cancellation.IsCancellationRequested)
                 {
@@ -462,7 +462,7 @@ namespace Patriot.ViewModels
                 }
             });
 
-            Task task2 = Task.Run(async () =>
+            Task refreshIconTask = Task.Run(async () =>
             {
                 while (!cancellation.IsCancellationRequested)
                 {
@@ -471,7 +471,7 @@ namespace Patriot.ViewModels
                 }
             });
 
-            await Task.WhenAll(task, task2);
+            await Task.WhenAll(activityIconTask, refreshIconTask);
             // Cleared only after both loops have seen the cancellation.
             IsIconRotating.Value = false;
         }

@@ -165,11 +165,11 @@ namespace Patriot.ViewModels
 
                 if (await _dialogService.ShowAlertChoiceAsync(Strings.DeleteAccountPrompt, string.Empty))
                 {
-                    Result changeResult = await _authService.DeleteAccount();
+                    Result deleteResult = await _authService.DeleteAccount();
 
-                    if (changeResult.Failure)
+                    if (deleteResult.Failure)
                     {
-                        await _dialogService.ShowErrorAsync(Strings.ErrorDeletingAccount, Strings.ErrorTitle, changeResult.Error.ErrorCode);
+                        await _dialogService.ShowErrorAsync(Strings.ErrorDeletingAccount, Strings.ErrorTitle, deleteResult.Error.ErrorCode);
                         return;
                     }
 

@@ -262,9 +262,7 @@ namespace Patriot.ViewModels
 
         public virtual async void Locate()
         {
-            var r = await SendLocateRequest();
-
-            if (!r)
+            if (!await SendLocateRequest())
                 return;
 
             // After a successful request the icon spins and data is refreshed at once, so the
@@ -277,9 +275,7 @@ namespace Patriot.ViewModels
 
         public virtual async void DriveLock()
         {
-            var r = await SendLockRequest();
-
-            if (!r)
+            if (!await SendLockRequest())
                 return;
 
             // The pressed button dims to 0.3 and the other returns to full opacity.
@@ -294,9 +290,7 @@ namespace Patriot.ViewModels
 
         public virtual async void DriveUnLock()
         {
-            var r = await SendUnLockRequest();
-
-            if (!r)
+            if (!await SendUnLockRequest())
                 return;
 
             DriveLockOpacity.Value = 1;

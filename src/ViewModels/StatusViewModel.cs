@@ -30,9 +30,7 @@ namespace Patriot.ViewModels
         {
             // Shows cached data at once; a network load follows only when the cache lacks Buttons
             // or filling threw.
-            var r = TryPrefillData();
-
-            if (!r)
+            if (!TryPrefillData())
                 await LoadData(true);
         }
 
@@ -65,32 +63,32 @@ namespace Patriot.ViewModels
             {
                 IsBusy = true;
 
-                var r1 = await _vehicleRepository.GetCurrentUnitId();
+                var unitIdResult = await _vehicleRepository.GetCurrentUnitId();
 
-                if (r1.Failure)
+                if (unitIdResult.Failure)
                 {
                     // Falls back to cached data before the error dialog so the screen still shows
                     // something.
-                    var r = TryPrefillData();
+                    TryPrefillData();
 
-                    await _dialogService.ShowErrorAsync(Strings.ErrorLoadingUnitData, Strings.ErrorTitle, r1.Error.ErrorCode, silent);
+                    await _dialogService.ShowErrorAsync(Strings.ErrorLoadingUnitData, Strings.ErrorTitle, unitIdResult.Error.ErrorCode, silent);
                     return;
                 }
 
-                var r2 = await _vehicleRepository.GetUpdatedUnitData(r1.Data);
+                var unitResult = await _vehicleRepository.GetUpdatedUnitData(unitIdResult.Data);
 
-                if (r2.Failure)
+                if (unitResult.Failure)
                 {
-                    var r = TryPrefillData();
+                    TryPrefillData();
 
-                    await _dialogService.ShowErrorAsync(Strings.ErrorLoadingUnitData, Strings.ErrorTitle, r2.Error.ErrorCode, silent);
+                    await _dialogService.ShowErrorAsync(Strings.ErrorLoadingUnitData, Strings.ErrorTitle, unitResult.Error.ErrorCode, silent);
                     return;
                 }
 
                 // The title comes from the repository unit, which GetUpdatedUnitData is expected
                 // to have refreshed.
                 UnitName = _vehicleRepository.CurrentUnit.Title;
-                CurrentUnit = r2.Data;
+                CurrentUnit = unitResult.Data;
                 UpdateRights();
 
                 var evt = await RefreshLastEvent();

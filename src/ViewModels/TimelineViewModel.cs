@@ -88,32 +88,30 @@ namespace Patriot.ViewModels
 
             try
             {
-                var r = await _vehicleRepository.GetCurrentUnitId();
+                var unitIdResult = await _vehicleRepository.GetCurrentUnitId();
 
-                if (r.Failure)
+                if (unitIdResult.Failure)
                 {
-                    await _dialogService.ShowErrorAsync(Strings.ErrorLoadingUnitData, Strings.ErrorTitle, r.Error.ErrorCode, silent);
+                    await _dialogService.ShowErrorAsync(Strings.ErrorLoadingUnitData, Strings.ErrorTitle, unitIdResult.Error.ErrorCode, silent);
                     return;
                 }
 
-                var r1 = await _eventHttpService.GetEventList(_authService.Token, r.Data, 100);
+                var eventsResult = await _eventHttpService.GetEventList(_authService.Token, unitIdResult.Data, 100);
 
-                if (r1.Failure)
+                if (eventsResult.Failure)
                 {
-                    await _dialogService.ShowErrorAsync(Strings.ErrorLoadingEventData, Strings.ErrorTitle, r1.Error.ErrorCode, silent);
+                    await _dialogService.ShowErrorAsync(Strings.ErrorLoadingEventData, Strings.ErrorTitle, eventsResult.Error.ErrorCode, silent);
                     return;
                 }
 
                 // Filled again because the unit cached in the repository may have changed during
                 // the calls.
                 TryFill();
-                Events.Value = ProcessData(r1.Data, Sort);
+                Events.Value = ProcessData(eventsResult.Data, Sort);
 
                 // Fast refresh when the newest returned event has status 2 or lower, or no status;
                 // an empty or null list gives slow refresh.
-                var c = r1.Data?.Count > 0 && !((int?)r1.Data?[0]?.Event?.Status > 2);
-
-                HandleRefreshing(c);
+                HandleRefreshing(eventsResult.Data?.Count > 0 && !(eventsResult.Data?[0]?.Event?.Status > EventStatus.ReceivedByVehicle));
             }
             catch (Exception ex)
             {

@@ -72,13 +72,13 @@ namespace Patriot.ViewModels
 
                 if (_vehicleRepository.CurrentUnit != null)
                 {
-                    var u = _vehicleRepository.CurrentUnit;
+                    var unit = _vehicleRepository.CurrentUnit;
 
                     // Settings already on the unit are reused, so the server is asked only once
                     // per unit instance.
-                    if (u.GarageSettings == null)
+                    if (unit.GarageSettings == null)
                     {
-                        var r = await _unitHttpService.GetVirtualGarage(_authService.Token, u.Id);
+                        var r = await _unitHttpService.GetVirtualGarage(_authService.Token, unit.Id);
 
                         if(r.Failure)
                         {
@@ -86,13 +86,13 @@ namespace Patriot.ViewModels
                             return;
                         }
 
-                        u.GarageSettings = new GarageSettings(r.Data);
+                        unit.GarageSettings = new GarageSettings(r.Data);
                     }
 
-                    UnitName = u.Title;
+                    UnitName = unit.Title;
                     // Binds a copy of the unit's enabled windows, so edits reach the cached
                     // settings only once the server has accepted them.
-                    Garage = new GarageSettings(u.GarageSettings.GetGarageItemsList().ConvertAll(i => new VirtualGarageItem { TimeStart = i.GetStartTimestamp(), TimeStop = i.GetEndTimeStamp() }));
+                    Garage = new GarageSettings(unit.GarageSettings.GetGarageItemsList().ConvertAll(i => new VirtualGarageItem { TimeStart = i.GetStartTimestamp(), TimeStop = i.GetEndTimeStamp() }));
                 }
                 else
                     await _dialogService.ShowErrorAsync(Strings.ErrorLoadingGarageSettings, Strings.ErrorTitle, ResultHelpers.ErrorCode.GeneralError, false);
@@ -118,10 +118,10 @@ namespace Patriot.ViewModels
             {
                 IsBusy = true;
 
-                var u = _vehicleRepository.CurrentUnit;
+                var unit = _vehicleRepository.CurrentUnit;
                 // Garage must have been loaded first; a null Garage or unit throws and is reported
                 // as a general error.
-                var request = Garage.GetRequest(_authService.Token, u.Id);
+                var request = Garage.GetRequest(_authService.Token, unit.Id);
                 var r = await _unitHttpService.SetVirtualGarage(request);
 
                 if(r.Failure)
@@ -131,7 +131,7 @@ namespace Patriot.ViewModels
                 }
 
                 // Stored on the unit only after the server accepts them.
-                u.GarageSettings = Garage;
+                unit.GarageSettings = Garage;
 
                 // Leaves the page only on success; on failure the user stays with the edits.
                 await Shell.Current.Navigation.PopAsync();
