@@ -27,7 +27,7 @@ namespace Patriot.Views
         private HomeViewModel _viewModel;
         private long _unitIdParam = 0;
         // Counts the pin label timers started, so that only the newest one keeps running.
-        private int _pinLabelTimer;
+        private int _pinLabelTimerCount;
         /// <summary>
         /// Filled from the "unit" query parameter. Anything that does not parse as a long, such as
         /// "abc" or an empty value, leaves 0, which means no vehicle was requested.
@@ -38,9 +38,7 @@ namespace Patriot.Views
             {
                 try
                 {
-                    string param_val = Uri.UnescapeDataString(value);
-                    long unitId = long.Parse(param_val);
-                    _unitIdParam = unitId;
+                    _unitIdParam = long.Parse(Uri.UnescapeDataString(value));
                 }
                 catch
                 {
@@ -79,7 +77,7 @@ namespace Patriot.Views
             }
             catch(Exception ex)
             {
-                App.LogCrash(ex, null, null);
+                App.LogCrash(ex);
                 Console.WriteLine(ex.ToString());
             }
         }
@@ -139,11 +137,11 @@ namespace Patriot.Views
             _viewModel.InitRefreshPeriodically();
             // Runs every 2 seconds and stops once the tick returns ShouldRefresh as false. Each
             // appearance starts a new timer.
-            var timer = ++_pinLabelTimer;
+            var timerNumber = ++_pinLabelTimerCount;
             Device.StartTimer(TimeSpan.FromSeconds(2), () =>
             {
                 // A timer of an earlier appearance stops here.
-                if (timer != _pinLabelTimer)
+                if (timerNumber != _pinLabelTimerCount)
                 {
                     return false;
                 }

@@ -64,13 +64,13 @@ namespace Patriot.Views
 
 		private async void ForgottenPasswordButton_Clicked(object sender, EventArgs e)
 		{
-			string r = await _dialogService.ShowPromptAsync(Strings.LostPasswordPromptText, Strings.LostPasswordTitle,
+			string email = await _dialogService.ShowPromptAsync(Strings.LostPasswordPromptText, Strings.LostPasswordTitle,
                                                 Strings.ButtonLostPasswordOk, Strings.ButtonCancel, Email.Value);
 
 			// A null reply means the prompt was cancelled; an empty string is still sent on.
-			if (r != null) // request may be canceled
+			if (email != null) // request may be canceled
 			{
-				await ProcessLostPassword(r);
+				await ProcessLostPassword(email);
 			}
 		}
 		#endregion

@@ -18,7 +18,7 @@ namespace Patriot.Views
         private MapViewModel _viewModel;
         private long? _requestEvent;
         // Counts the pin label timers started, so that only the newest one keeps running.
-        private int _pinLabelTimer;
+        private int _pinLabelTimerCount;
 
         public bool ShellIsBusy
         {
@@ -43,8 +43,7 @@ namespace Patriot.Views
                     }
                     else
                     {
-                        long e = Int64.Parse(Uri.UnescapeDataString(value));
-                        _requestEvent = e;
+                        _requestEvent = Int64.Parse(Uri.UnescapeDataString(value));
                     }
                 }
                 catch
@@ -74,11 +73,11 @@ namespace Patriot.Views
 
         private async void UserCenterButton_Clicked(object sender, EventArgs e)
         {
-            Location echo = await _viewModel.GetUserLocation();
+            Location userLocation = await _viewModel.GetUserLocation();
 
-            if (echo != null)
+            if (userLocation != null)
             {
-                Position mapPosition = new Position(echo.Latitude, echo.Longitude);
+                Position mapPosition = new Position(userLocation.Latitude, userLocation.Longitude);
                 // Keeps the current zoom by reusing the visible radius and only moves the centre.
                 _viewModel.Map.MoveToRegion(MapSpan.FromCenterAndRadius(mapPosition, _viewModel.Map.VisibleRegion.Radius));
             }
@@ -91,8 +90,8 @@ namespace Patriot.Views
             // the event has no coordinates.
             if (_viewModel?.RequestEvent != null)
             {
-                Models.Event.Status ev = _viewModel.LastEvent.Value?.Status;
-                if (ev?.Latitude != null && ev?.Longitude != null)
+                Models.Event.Status eventStatus = _viewModel.LastEvent.Value?.Status;
+                if (eventStatus?.Latitude != null && eventStatus?.Longitude != null)
                 {
                     Position mapPosition = new Position(_viewModel.LastEvent.Value.Status.Latitude.Value, _viewModel.LastEvent.Value.Status.Longitude.Value);
                     _viewModel.Map.MoveToRegion(MapSpan.FromCenterAndRadius(mapPosition, _viewModel.Map.VisibleRegion.Radius));
@@ -109,13 +108,13 @@ namespace Patriot.Views
         {
             if (_viewModel?.RequestEvent != null)
             {
-                Models.Event.Status ev = _viewModel.LastEvent.Value?.Status;
-                if (ev?.Latitude != null && ev?.Longitude != null)
+                Models.Event.Status eventStatus = _viewModel.LastEvent.Value?.Status;
+                if (eventStatus?.Latitude != null && eventStatus?.Longitude != null)
                 {
                     // Hands off to the platform maps app for driving directions.
                     await Xamarin.Essentials.Map.OpenAsync(
-                        ev.Latitude.Value,
-                        ev.Longitude.Value,
+                        eventStatus.Latitude.Value,
+                        eventStatus.Longitude.Value,
                         new MapLaunchOptions
                         {
                             NavigationMode = NavigationMode.Driving
@@ -152,11 +151,11 @@ namespace Patriot.Views
             _viewModel.InitRefreshPeriodically();
             // Every 2 seconds the pin label is refreshed; the timer stops itself once
             // ShouldRefresh returns false.
-            var timer = ++_pinLabelTimer;
+            var timerNumber = ++_pinLabelTimerCount;
             Device.StartTimer(TimeSpan.FromSeconds(2), () =>
             {
                 // A timer of an earlier appearance stops here.
-                if (timer != _pinLabelTimer)
+                if (timerNumber != _pinLabelTimerCount)
                 {
                     return false;
                 }

@@ -61,7 +61,7 @@ namespace Patriot.Views
         {
             // Only iOS gets this change; prediction off and no auto-capitalisation keep the typed
             // password as entered.
-            if (Device.RuntimePlatform == "iOS")
+            if (Device.RuntimePlatform == Device.iOS)
             {
                 //fix for Xamarin problem - https://github.com/xamarin/Xamarin.Forms/issues/468
                 Entry entryControl = (Entry)sender;

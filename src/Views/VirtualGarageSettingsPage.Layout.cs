@@ -157,15 +157,14 @@ namespace Patriot.Views
             dayStart = new Picker { StyleId = $"DayPickerStart{index}" };
             dayStart.SetBinding(Picker.SelectedItemProperty, item + ".DayStart");
             dayStart.SetBinding(VisualElement.IsEnabledProperty, enabled);
-            // Picker_SelectedIndexChanged runs on focus loss rather than on selection change, for
-            // both day and time pickers.
-            dayStart.Unfocused += Picker_SelectedIndexChanged;
+            // Day and time pickers both move on when they lose focus.
+            dayStart.Unfocused += Picker_Unfocused;
             row.Children.Add(dayStart);
 
             timeStart = new CustomTimePicker { StyleId = $"TimePickerStart{index}" };
             timeStart.SetBinding(TimePicker.TimeProperty, item + ".TimeStart");
             timeStart.SetBinding(VisualElement.IsEnabledProperty, enabled);
-            timeStart.Unfocused += Picker_SelectedIndexChanged;
+            timeStart.Unfocused += Picker_Unfocused;
             row.Children.Add(timeStart);
 
             var dash = new Label
@@ -179,13 +178,13 @@ namespace Patriot.Views
             dayEnd = new Picker { StyleId = $"DayPickerEnd{index}" };
             dayEnd.SetBinding(Picker.SelectedItemProperty, item + ".DayEnd");
             dayEnd.SetBinding(VisualElement.IsEnabledProperty, enabled);
-            dayEnd.Unfocused += Picker_SelectedIndexChanged;
+            dayEnd.Unfocused += Picker_Unfocused;
             row.Children.Add(dayEnd);
 
             timeEnd = new CustomTimePicker { StyleId = $"TimePickerEnd{index}" };
             timeEnd.SetBinding(TimePicker.TimeProperty, item + ".TimeEnd");
             timeEnd.SetBinding(VisualElement.IsEnabledProperty, enabled);
-            timeEnd.Unfocused += Picker_SelectedIndexChanged;
+            timeEnd.Unfocused += Picker_Unfocused;
             row.Children.Add(timeEnd);
 
             enableSwitch = new Switch

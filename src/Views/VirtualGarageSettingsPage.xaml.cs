@@ -182,7 +182,7 @@ namespace Patriot.Views
             }
         }
 
-        void Picker_SelectedIndexChanged(object sender, EventArgs e)
+        void Picker_Unfocused(object sender, EventArgs e)
         {
             if (!_loaded)
                 return;

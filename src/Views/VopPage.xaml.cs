@@ -111,9 +111,8 @@ namespace Patriot.Views
 
             // Language comes from the UI culture, e.g. "en" or "cs", so the server can pick the
             // translated text.
-            string source = Endpoints.ApiUrl + Endpoints.Vop + "?lang=" +
+            TocView.Source = Endpoints.ApiUrl + Endpoints.Vop + "?lang=" +
                             CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
-            TocView.Source = source;
         }
     }
 }
