@@ -56,9 +56,9 @@ namespace Patriot.Containers
         /// <summary>
         /// Resolves a type only known at run time; unregistered types make Autofac throw.
         /// </summary>
-        public static object Resolve(System.Type typeName)
+        public static object Resolve(System.Type type)
         {
-            return _container.Resolve(typeName);
+            return _container.Resolve(type);
         }
 
         public static T Resolve<T>()

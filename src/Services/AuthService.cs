@@ -31,10 +31,10 @@ namespace Patriot.Services
             get { return _credentials?.Token; }
         }
 
-        public AuthService(AccountHttpService accountHttpService, MiscHttpService phoneAccountHttpService)
+        public AuthService(AccountHttpService accountHttpService, MiscHttpService miscHttpService)
         {
             _accountHttpService = accountHttpService;
-            _miscHttpService = phoneAccountHttpService;
+            _miscHttpService = miscHttpService;
 			_fcmService = DependencyService.Get<IFCMHelper>();
         }
 

@@ -19,8 +19,7 @@ namespace Patriot.Services
             {
                 // A null params array becomes an empty one, so the sheet shows only cancel and
                 // destruction.
-                var _buttons = buttons == null ? new string[] { } : buttons;
-                return await CurrentMainPage.DisplayActionSheet(title, cancel, destruction, _buttons);
+                return await CurrentMainPage.DisplayActionSheet(title, cancel, destruction, buttons ?? new string[] { });
             }
             catch
             {
@@ -140,7 +139,7 @@ namespace Patriot.Services
             // No connection shows only the fixed text and ignores the message; a server failure
             // puts the fixed text before the message.
             if (errorCode == ErrorCode.NoConnection)
-                await CurrentMainPage.DisplayAlert(title, $"{Strings.ErrorNoConnection ?? ""}", Strings.ButtonOk);
+                await CurrentMainPage.DisplayAlert(title, Strings.ErrorNoConnection ?? "", Strings.ButtonOk);
             else
             if(errorCode == ErrorCode.ServerCommunicationFailure)
                 await CurrentMainPage.DisplayAlert(title, $" {Strings.ErrorServerConnection} {message}", Strings.ButtonOk);

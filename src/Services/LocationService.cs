@@ -15,10 +15,10 @@ namespace Patriot.Services
         {
             try
             {
-                var permissionGranted = await Permissions.CheckStatusAsync<Permissions.LocationWhenInUse>();
+                var permissionStatus = await Permissions.CheckStatusAsync<Permissions.LocationWhenInUse>();
                 // Only checks the status and never requests it, so a user who hasn't granted
                 // location gets null.
-                if (permissionGranted != PermissionStatus.Granted)
+                if (permissionStatus != PermissionStatus.Granted)
                     return null;   
                 // The last known fix may be old or null; it is not a fresh reading.
                 return await Geolocation.GetLastKnownLocationAsync();

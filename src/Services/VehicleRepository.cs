@@ -266,9 +266,7 @@ namespace Patriot.Services
 
         public async Task<Result<List<Unit>>> GetUnits(bool refresh = false)
         {
-            // The non-short-circuit '|' has the same effect here as '||', since both sides are
-            // plain bools.
-            if ((Units == null || Units.Count == 0) | refresh)
+            if ((Units == null || Units.Count == 0) || refresh)
             {
                 var output = await BootstrapData();
                 if (output.Failure)
@@ -367,8 +365,7 @@ namespace Patriot.Services
             {
                 if (Units == null)
                     return;
-                var str = JsonConvert.SerializeObject(Units);
-                Xamarin.Essentials.Preferences.Set($"Units", str);
+                Xamarin.Essentials.Preferences.Set("Units", JsonConvert.SerializeObject(Units));
             }
             catch (Exception ex)
             {
@@ -383,9 +380,9 @@ namespace Patriot.Services
             {
                 // Deserialises only when a cache exists, and then reselects the saved unit without
                 // touching the network.
-                if (Xamarin.Essentials.Preferences.Get($"Units", string.Empty) != string.Empty)
+                if (Xamarin.Essentials.Preferences.Get("Units", string.Empty) != string.Empty)
                 {
-                    var units = JsonConvert.DeserializeObject<List<Unit>>(Xamarin.Essentials.Preferences.Get($"Units", null));
+                    var units = JsonConvert.DeserializeObject<List<Unit>>(Xamarin.Essentials.Preferences.Get("Units", null));
                     if (units != null)
                         Units = units;
                     var id = Xamarin.Essentials.Preferences.Get("CurrentUnitId", 0L);

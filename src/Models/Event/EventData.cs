@@ -1,4 +1,5 @@
 using Newtonsoft.Json;
+using Patriot.Enums;
 using System;
 
 namespace Patriot.Models.Event
@@ -15,7 +16,7 @@ namespace Patriot.Models.Event
         /// True when the status value is below 3; a null Event gives a null comparison, which reads
         /// as false.
         /// </summary>
-        public bool StatusNotReady => (int?)Event?.Status < 3;
+        public bool StatusNotReady => Event?.Status < EventStatus.Done;
 
         public bool IsTextVisible
         {

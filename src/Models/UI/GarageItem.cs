@@ -84,7 +84,7 @@ namespace Patriot.Models.UI
         /// Seconds from the week-day offset plus the time of day, less one hour while the device is
         /// on daylight saving time.
         /// </summary>
-        private long GetgarageTime(string day, TimeSpan time)
+        private long GetGarageTime(string day, TimeSpan time)
         {
             var fullDayInSeconds = TimeHelper.GetTimeFromDay(day);
             var hoursMinutesInSeconds = (long)time.TotalSeconds;
@@ -108,7 +108,7 @@ namespace Patriot.Models.UI
         /// <summary>
         /// Converts seconds to whole minutes, dropping any remainder: 5430 s becomes 90.
         /// </summary>
-        private long convert2apiTime(long time)
+        private long ConvertToApiTime(long time)
         {
             time /= 60;
             return time;
@@ -125,8 +125,8 @@ namespace Patriot.Models.UI
                 return 0;
             }
 
-            var time = GetgarageTime(DayStart, TimeStart);
-            return convert2apiTime(time);
+            var time = GetGarageTime(DayStart, TimeStart);
+            return ConvertToApiTime(time);
         }
 
         public long GetEndTimeStamp()
@@ -136,8 +136,8 @@ namespace Patriot.Models.UI
                 return 0;
             }
 
-            var time = GetgarageTime(DayEnd, TimeEnd);
-            return convert2apiTime(time);
+            var time = GetGarageTime(DayEnd, TimeEnd);
+            return ConvertToApiTime(time);
         }
 
         public event PropertyChangedEventHandler PropertyChanged;

@@ -50,7 +50,7 @@ namespace Patriot.Models.Unit
         public string GsmImage => ImageFetchHelper.GetGsmImage(Gsm);
         public string IgnitionImage => ImageFetchHelper.GetIgnitionImage(Ignition);
         public string DriveLockImage => ImageFetchHelper.GetDriveLockImage(DriveLock);
-        public string OutputImage => ImageFetchHelper.GetOutputImageConverter(Out1);
+        public string OutputImage => ImageFetchHelper.GetOutputImage(Out1);
         /// <summary>
         /// Scales the GPS value against 12, so 12 gives a full bar and 6 gives 0.5; values above 12
         /// give more than 1.

@@ -128,7 +128,7 @@ namespace Patriot.Models.Unit
                 {
                     DateTime timestamp = TimeHelper.GetDate(License);
 
-                    if (RegistrationStatus == 3)
+                    if (RegistrationStatus == (int)Enums.RegistrationStatus.Registered)
                     {
                         var limit = DateTime.Now;
                         limit = limit.AddDays(30);

@@ -26,7 +26,7 @@ namespace Patriot.Models.Unit
         /// </summary>
         public Dictionary<string, string> ToDictionary()
         {
-            var result = new Dictionary<string, string>()
+            return new Dictionary<string, string>()
             {
                 {"zone_inout", InOut.ToString() },
                 {"zone_lat", Latitude.ToString(CultureInfo.InvariantCulture) },
@@ -34,8 +34,6 @@ namespace Patriot.Models.Unit
                 {"zone_radius", Radius.ToString() },
                 {"zone_limit", Limit.ToString() }
             };
-
-            return result;
         }
     }
 }

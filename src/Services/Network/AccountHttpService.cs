@@ -30,7 +30,7 @@ namespace Patriot.Services.Network
         /// </summary>
         private async Task<Result> RegisterOrUpdate(string username, string password, bool update, string token = null)
         {
-            var _parameters = new Dictionary<string, string>
+            var parameters = new Dictionary<string, string>
             {
                 {"action", update ? "update" : "new"},
                 {"email", username},
@@ -38,8 +38,8 @@ namespace Patriot.Services.Network
                 {"lang", System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName},
                 {"app_id", AppInfo.PackageName}
             };
-            if (update) _parameters.Add("access_token", token);
-            var output = await _patriotHttpClient.Post(Endpoints.Account, null, _parameters);
+            if (update) parameters.Add("access_token", token);
+            var output = await _patriotHttpClient.Post(Endpoints.Account, null, parameters);
             if (output.Failure)
                 return Result.Fail(output.Error);
             return Result.Ok();
@@ -47,11 +47,11 @@ namespace Patriot.Services.Network
 
         public async Task<Result> DeleteAccount(string token)
         {
-            var _parameters = new Dictionary<string, string>
+            var parameters = new Dictionary<string, string>
             {
                 {"action", "delete"}, {"access_token", token}, {"app_id", AppInfo.PackageName}
             };
-            var output = await _patriotHttpClient.Post(Endpoints.Account, null, _parameters);
+            var output = await _patriotHttpClient.Post(Endpoints.Account, null, parameters);
             if (output.Failure)
                 return Result.Fail(output.Error);
             return Result.Ok();
@@ -59,14 +59,14 @@ namespace Patriot.Services.Network
 
         public async Task<Result> LostPassword(string email)
         {
-            var _parameters = new Dictionary<string, string>
+            var parameters = new Dictionary<string, string>
             {
                 {"action", "lostpassword"}, 
                 {"email", email}, 
                 {"app_id", AppInfo.PackageName},
                 {"lang", CultureInfo.CurrentUICulture.TwoLetterISOLanguageName }
             };
-            var output = await _patriotHttpClient.Post(Endpoints.Account, null, _parameters);
+            var output = await _patriotHttpClient.Post(Endpoints.Account, null, parameters);
             // A "Bad Request" answer counts as success, so the result is the same whether or not
             // the address has an account.
             if (output.Failure && output.Error.Details != "Bad Request")
@@ -75,14 +75,14 @@ namespace Patriot.Services.Network
         }
         public async Task<Result<string>> Login(string username, string password)
         {
-            var _parameters = new Dictionary<string, string>
+            var parameters = new Dictionary<string, string>
             {
                 {"email", username},
                 {"password", password},
                 {"lang", System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName},
                 {"app_id", AppInfo.PackageName}
             };
-            var output = await _patriotHttpClient.Post<LoginResponse>(Endpoints.Login, null, _parameters);
+            var output = await _patriotHttpClient.Post<LoginResponse>(Endpoints.Login, null, parameters);
             if (output.Failure)
                 return Result<string>.Fail(output.Error);
             // Only the access token from the login response reaches the caller.
@@ -90,12 +90,12 @@ namespace Patriot.Services.Network
         }
         public async Task<Result> Logout(string token)
         {
-            var _parameters = new Dictionary<string, string>
+            var parameters = new Dictionary<string, string>
             {
                 {"access_token", token},
                 {"app_id", AppInfo.PackageName}
             };
-            var output = await _patriotHttpClient.Post(Endpoints.Logout, null, _parameters);
+            var output = await _patriotHttpClient.Post(Endpoints.Logout, null, parameters);
             if (output.Failure)
                 return Result.Fail(output.Error);
             return Result.Ok();

@@ -20,13 +20,13 @@ namespace Patriot.Services.Network
         /// </summary>
         public async Task<Result<List<EventData>>> GetEventList(string token, long unitId, int limit = 100)
         {
-            var _parameters = new Dictionary<string, string>
+            var parameters = new Dictionary<string, string>
             {
                 { "access_token", token },
                 { "unit_id", unitId.ToString() },
                 { "limit", limit.ToString() }
             };
-            var output = await _patriotHttpClient.Get<List<EventData>>(Endpoints.Events, _parameters);
+            var output = await _patriotHttpClient.Get<List<EventData>>(Endpoints.Events, parameters);
             if (output.Failure)
             {
                 return Result<List<EventData>>.Fail(output.Error);
@@ -36,13 +36,13 @@ namespace Patriot.Services.Network
 
         public async Task<Result<EventData>> GetEvent(string token, long unitId, long eventId)
         {
-            var _parameters = new Dictionary<string, string>
+            var parameters = new Dictionary<string, string>
             {
                 { "access_token", token },
                 { "unit_id", unitId.ToString() },
                 { "event_id", eventId.ToString() }
             };
-            var output = await _patriotHttpClient.Get<EventData>(Endpoints.Event, _parameters);
+            var output = await _patriotHttpClient.Get<EventData>(Endpoints.Event, parameters);
             if (output.Failure)
                 return Result<EventData>.Fail(output.Error); 
             return output;
@@ -52,7 +52,7 @@ namespace Patriot.Services.Network
         /// </summary>
         public async Task<Result<EventData>> SubmitEvent(string token,long unitId, EventActionType type, long time = 0)
         {
-            var _parameters = new Dictionary<string, string>
+            var parameters = new Dictionary<string, string>
             {
                 { "access_token", token },
                 {"unit_id", unitId.ToString() },
@@ -60,8 +60,8 @@ namespace Patriot.Services.Network
             };
             // The time parameter is sent only for Time_On; for any other action it is ignored.
             if (type == EventActionType.Time_On)
-                _parameters.Add("time", time.ToString());
-            var output = await _patriotHttpClient.Post<EventData>(Endpoints.SubmitEvent, null, _parameters);
+                parameters.Add("time", time.ToString());
+            var output = await _patriotHttpClient.Post<EventData>(Endpoints.SubmitEvent, null, parameters);
             if (output.Failure)
             {
                 return Result<EventData>.Fail(output.Error); 

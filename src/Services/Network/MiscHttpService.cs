@@ -127,17 +127,16 @@ namespace Patriot.Services.Network
         }
 
         /// <summary>
-        /// The token is sent as a form field even though the variable is named query, because
-        /// Post's query argument is null.
+        /// The token is sent as a form field, because Post's query argument is null.
         /// </summary>
         public async Task<Result> SetVop(string token)
         {
-            var query = new Dictionary<string, string>
+            var parameters = new Dictionary<string, string>
             {
                 { "access_token", token }
             };
 
-            var result = await _patriotHttpClient.Post(Endpoints.Vop, null, query);
+            var result = await _patriotHttpClient.Post(Endpoints.Vop, null, parameters);
 
             if (result.Failure)
             {

@@ -204,8 +204,8 @@ namespace Patriot.Services.Network
                     return Result<T>.Ok(result.ToObject<T>());
                 }
 
-                var content2 = await TryReadContent(response); // for debug purposes
-                App.LogError(response.StatusCode + " " + response.ReasonPhrase + " " + content2, endpoint, HideSecrets(query));
+                var errorContent = await TryReadContent(response); // for debug purposes
+                App.LogError(response.StatusCode + " " + response.ReasonPhrase + " " + errorContent, endpoint, HideSecrets(query));
                 return Result<bool>.Fail<T>(ErrorCode.ServerCommunicationIssue, ErrorCode.ServerCommunicationIssue.ToString(), response.ReasonPhrase);
             }
             catch (Exception e)
@@ -281,8 +281,8 @@ namespace Patriot.Services.Network
                     return Result<T>.Ok(result.ToObject<T>());
                 }
 
-                var content2 = await TryReadContent(response); // for debug purposes
-                App.LogError(response.StatusCode + " " + response.ReasonPhrase + " " + content2, endpoint, HideSecrets(parameters));
+                var errorContent = await TryReadContent(response); // for debug purposes
+                App.LogError(response.StatusCode + " " + response.ReasonPhrase + " " + errorContent, endpoint, HideSecrets(parameters));
                 return Result<bool>.Fail<T>(ErrorCode.ServerCommunicationIssue, ErrorCode.ServerCommunicationIssue.ToString(), response.ReasonPhrase);
             }
             catch (Exception e)

@@ -16,7 +16,7 @@ namespace Patriot.Services.Test
         private const string TestPassword = "<TEST_PASSWORD>";
         private const string TestToken = "<TEST_ACCESS_TOKEN>";
 
-        public TestAuthService(AccountHttpService accountHttpService, MiscHttpService phoneAccountHttpService) : base(accountHttpService, phoneAccountHttpService)
+        public TestAuthService(AccountHttpService accountHttpService, MiscHttpService miscHttpService) : base(accountHttpService, miscHttpService)
         {
             // Starts with a preset token, so IsLoggedIn is true with no network call until the
             // token is cleared.
