@@ -31,8 +31,8 @@ namespace Patriot.Converters
             {
                 // With a Value of 0 only the pluralized word is shown and the number is dropped;
                 // for example, 3 shows as "3" followed by the plural form for three.
-                var notificationTextDays = PluralizeHelper.Format(notification.Value, Strings.NotificationTextCounter);
-                return notification.Value == 0L ? $"{notificationTextDays}" : $"{notification.Value} {notificationTextDays}";
+                var counterText = PluralizeHelper.Format(notification.Value, Strings.NotificationTextCounter);
+                return notification.Value == 0L ? counterText : $"{notification.Value} {counterText}";
             }
             else if (notification.Text == NotificationTexts.LicenseExpiration)
             {
@@ -58,7 +58,7 @@ namespace Patriot.Converters
                 var notificationTextDays = PluralizeHelper.Format(notification.Value, Strings.NotificationTextDays);
                 // A Value of 0 means the inspection expires today, so a separate "today" string is
                 // used instead of "0 days".
-                return notification.Value == 0L ? $"{Strings.NotificationTextStkExpirationToDay}" : $"{Strings.NotificationTextStkExpiration} {notification.Value} {notificationTextDays}";
+                return notification.Value == 0L ? Strings.NotificationTextStkExpirationToDay : $"{Strings.NotificationTextStkExpiration} {notification.Value} {notificationTextDays}";
             }
 
             // An unrecognised Text key shows nothing, so a new server key needs its own branch

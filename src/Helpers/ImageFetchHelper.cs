@@ -84,7 +84,7 @@ namespace Patriot.Helpers
             return ("p_locked.png");
         }
 
-        public static string GetOutputImageConverter(long out1)
+        public static string GetOutputImage(long out1)
         {
             if (out1 <= 0)
             {

@@ -11,18 +11,18 @@ namespace Patriot.Helpers
         /// <summary>
         /// Group 1 is the rule inside the brackets and group 2 is the form text that follows.
         /// </summary>
-        static string patrern = @"\[(.+)\](.+)";
-        static Regex r = new Regex(patrern, RegexOptions.IgnoreCase);
+        static string formPattern = @"\[(.+)\](.+)";
+        static Regex formRegex = new Regex(formPattern, RegexOptions.IgnoreCase);
 
         /// <summary>
         /// Group 1 is the left number, group 2 the operator, group 3 the right number; each number
         /// may be empty.
         /// </summary>
-        static string patrernExp = "([0-9]*)(>|<|-|=|\\*)([0-9]*)";
-        static Regex rexp = new Regex(patrernExp, RegexOptions.IgnoreCase);
+        static string rangePattern = "([0-9]*)(>|<|-|=|\\*)([0-9]*)";
+        static Regex rangeRegex = new Regex(rangePattern, RegexOptions.IgnoreCase);
         private static string getValue(string text)
         {
-            Match m = r.Match(text);
+            Match m = formRegex.Match(text);
             // Gives an empty string when the part does not match the bracket pattern.
             return (m.Groups[2].ToString());
         }
@@ -47,7 +47,7 @@ namespace Patriot.Helpers
         {
             // Numbers are parsed as Int32, so an empty or out-of-range number throws rather than
             // returning false.
-            Match m = rexp.Match(exp);
+            Match m = rangeRegex.Match(exp);
             string symbol = m.Groups[2].ToString();
 
             if (symbol == "=")
@@ -71,16 +71,16 @@ namespace Patriot.Helpers
             }
             else if (symbol == ">")
             {
-                long f = Int32.Parse(m.Groups[3].ToString());
-                if (value > f)
+                long limit = Int32.Parse(m.Groups[3].ToString());
+                if (value > limit)
                 {
                     return (true);
                 }
             }
             else if (symbol == "<")
             {
-                long t = Int32.Parse(m.Groups[3].ToString());
-                if (value < t)
+                long limit = Int32.Parse(m.Groups[3].ToString());
+                if (value < limit)
                 {
                     return (true);
                 }
@@ -104,7 +104,7 @@ namespace Patriot.Helpers
 
         private static bool Eval(long value, string text)
         {
-            Match m = r.Match(text);
+            Match m = formRegex.Match(text);
             if (m.Success)
             {
                 string exp = m.Groups[1].ToString();

@@ -28,7 +28,7 @@ namespace Patriot.Helpers.Enums
             {
                 return "p_stts_ok.png";
             }
-            else if ((int)status >= 100)
+            else if (status >= EventStatus.NotDone)
             {
                 return "p_stts_err.png";
             }
